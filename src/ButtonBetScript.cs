@@ -145,7 +145,7 @@ public class ButtonBetScript : MonoBehaviour
     float timeHold;
     public void ButtonBetTouchUp()
     {
-        if (FindObjectOfType<GameScript>().gameStatus == GameScript.GameStatus.GameStatus_Start || FindObjectOfType<GameScript>().gameStatus == GameScript.GameStatus.GameStatus_Betting)
+        if (FindObjectOfType<GameScript>().gameStatus == GameScript.GameStatus.GameStatus_Relax || FindObjectOfType<GameScript>().gameStatus == GameScript.GameStatus.GameStatus_Betting)
         {
             isTouchUp = true;
             if (isTouchDown == true)
@@ -159,7 +159,7 @@ public class ButtonBetScript : MonoBehaviour
 
     public void ButtonBetTouchDown()
     {
-        if (FindObjectOfType<GameScript>().gameStatus == GameScript.GameStatus.GameStatus_Start || FindObjectOfType<GameScript>().gameStatus == GameScript.GameStatus.GameStatus_Betting)
+        if (FindObjectOfType<GameScript>().gameStatus == GameScript.GameStatus.GameStatus_Relax || FindObjectOfType<GameScript>().gameStatus == GameScript.GameStatus.GameStatus_Betting)
         {
             timeHold = Time.time;
             isTouchUp = false;

@@ -28,6 +28,22 @@ public class Play : IDisposable
         PlayerLoop.Step();
     }
 
+    public void Tap(int button)
+    {
+        scene.buttons[button].ButtonBetTouchDown();
+        scene.buttons[button].ButtonBetTouchUp();
+    }
+
+    // Lets the game run until it is back between games.
+    public void Finish()
+    {
+        for (int frame = 0; frame < 3600 && scene.game.gameStatus != GameScript.GameStatus.GameStatus_Relax; frame++)
+        {
+            PlayerLoop.Step();
+        }
+        Assert.Equal(GameScript.GameStatus.GameStatus_Relax, scene.game.gameStatus);
+    }
+
     public void Dispose()
     {
         File.Delete(prefsFile);
