@@ -38,7 +38,7 @@ public class GameScript : NapAdsScript
     public AudioClip start_Sound, normalRun_Sound, specialRun_Sound;
     public AudioClip music_1, music_2, music_3, music_4, music_5, music_6, music_7, music_8;
     private int indexOfMusic = 0;
-    private string strWinner = "redRabbit,";
+    private string strWinner = "";
 
     public enum GameStatus
     {
