@@ -12,7 +12,7 @@ public class Play : IDisposable
 {
     public Scene scene;
     public StringWriter output = new StringWriter();
-    public string prefsFile = Path.GetTempFileName();
+    private string prefsFile = Path.GetTempFileName();
 
     public Play(int seed = 1)
     {
