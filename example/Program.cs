@@ -27,8 +27,7 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
     }
     else if (command == "tap" && hasButton)
     {
-        scene.buttons[button].ButtonBetTouchDown();
-        scene.buttons[button].ButtonBetTouchUp();
+        scene.Tap(button);
     }
     else if (command == "play" && scene.IsPlayInPlace())
     {

@@ -104,6 +104,13 @@ public class Scene
         }
     }
 
+    // A touch down then up on a bet button.
+    public void Tap(int button)
+    {
+        buttons[button].ButtonBetTouchDown();
+        buttons[button].ButtonBetTouchUp();
+    }
+
     public bool IsPlayInPlace()
     {
         return game.btnPlay.transform.localPosition.y > game.btnInsert.transform.localPosition.y;

@@ -10,18 +10,18 @@ public class BetTests
         GameScript game = play.scene.game;
         ButtonBetScript[] buttons = play.scene.buttons;
 
-        play.Tap(9);
+        play.scene.Tap(9);
         Assert.Equal("1", buttons[9].txtBet.text);
         Assert.Equal("999", game.txtCredit.text);
 
         game.ButtonStartTouch();
-        play.Tap(5);
+        play.scene.Tap(5);
         Assert.Equal(0, buttons[5].betValue);
         Assert.Equal("999", game.txtCredit.text);
 
         play.Finish();
         long credit = game.creditPoint;
-        play.Tap(0);
+        play.scene.Tap(0);
         Assert.Equal("0", buttons[9].txtBet.text);
         Assert.Equal("1", buttons[0].txtBet.text);
         Assert.Equal("" + (credit - 1), game.txtCredit.text);
@@ -56,7 +56,7 @@ public class BetTests
         game.ButtonMinBetTouch();
         game.ButtonMinBetTouch();
         Assert.Equal("1000", game.txtMinBet.text);
-        play.Tap(0);
+        play.scene.Tap(0);
         Assert.Equal("1000", play.scene.buttons[0].txtBet.text);
         Assert.Equal(GameScript.GameStatus.GameStatus_Betting, game.gameStatus);
         game.ButtonMinBetTouch();

@@ -10,10 +10,10 @@ public class GameTests
     {
         using Play play = new Play();
         Scene scene = play.scene;
-        play.Tap(0);
-        play.Tap(6);
-        play.Tap(6);
-        play.Tap(12);
+        play.scene.Tap(0);
+        play.scene.Tap(6);
+        play.scene.Tap(6);
+        play.scene.Tap(12);
         int row = play.OddsRow();
         string[] history = scene.History();
 
@@ -61,7 +61,7 @@ public class GameTests
         Scene scene = play.scene;
         for (int i = 0; i < 13; i++)
         {
-            play.Tap(i);
+            play.scene.Tap(i);
         }
         scene.game.ButtonStartTouch();
         for (int game = 0; !scene.game.imgGold.enabled; game++)
@@ -108,7 +108,7 @@ public class GameTests
         using Play play = new Play();
         PlayerPrefs.SetString("CreditKey", "1");
         play.Restart();
-        play.Tap(10);
+        play.scene.Tap(10);
         play.scene.game.ButtonStartTouch();
         play.Finish();
         Assert.Equal("0", play.scene.game.txtCredit.text);
@@ -136,7 +136,7 @@ public class GameTests
         using Play play = new Play();
         for (int run = 0; run < 2; run++)
         {
-            play.Tap(0);
+            play.scene.Tap(0);
             for (int game = 0; game < 5; game++)
             {
                 Assert.Equal(run, play.Lines("interstitial shown").Length);
@@ -163,7 +163,7 @@ public class GameTests
     public void CreditAndHistoryComeBackAfterARestart()
     {
         using Play play = new Play();
-        play.Tap(0);
+        play.scene.Tap(0);
         play.scene.game.ButtonStartTouch();
         play.Finish();
         string credit = play.scene.game.txtCredit.text;

@@ -29,12 +29,6 @@ public class Play : IDisposable
         PlayerLoop.Step();
     }
 
-    public void Tap(int button)
-    {
-        scene.buttons[button].ButtonBetTouchDown();
-        scene.buttons[button].ButtonBetTouchUp();
-    }
-
     public void RunUntil(GameScript.GameStatus status)
     {
         for (int frame = 0; frame < 3600 && scene.game.gameStatus != status; frame++)

@@ -34,7 +34,7 @@ public class RuleTests
         using Play play = new Play(5);
         HashSet<int> results = new HashSet<int>();
         int dragons = 0;
-        play.Tap(0);
+        play.scene.Tap(0);
         for (int game = 0; results.Count < 11 || dragons < 3; game++)
         {
             Assert.True(game < 500);
@@ -93,14 +93,14 @@ public class RuleTests
         game.ButtonMinBetTouch();
         for (int i = 0; i < 101; i++)
         {
-            play.Tap(0);
+            play.scene.Tap(0);
         }
         Assert.Equal("100000", play.scene.buttons[0].txtBet.text);
-        play.Tap(1);
-        play.Tap(2);
+        play.scene.Tap(1);
+        play.scene.Tap(2);
         Assert.Equal("1000", play.scene.buttons[1].txtBet.text);
         Assert.Equal("1000", play.scene.buttons[2].txtBet.text);
-        play.Tap(2);
+        play.scene.Tap(2);
         Assert.Equal("1000", play.scene.buttons[2].txtBet.text);
         Assert.Equal("0", game.txtCredit.text);
     }
@@ -115,7 +115,7 @@ public class RuleTests
         Assert.Equal(GameScript.GameStatus.GameStatus_Betting, game.gameStatus);
         Assert.Empty(play.Lines("start_Sound"));
 
-        play.Tap(0);
+        play.scene.Tap(0);
         game.ButtonStartTouch();
         game.ButtonMinBetTouch();
         game.ButtonRateTouch();
