@@ -391,6 +391,7 @@ public class GameScript : NapAdsScript
                 {
                     arrayButton[i].GetComponent<ButtonBetScript>().ResetValue();
                 }
+                betAll = 0;
             }
         }
 

@@ -114,12 +114,12 @@ public class GameTests
         Assert.Equal("0", play.scene.game.txtCredit.text);
         Assert.False(play.scene.IsPlayInPlace());
 
-        // Play between games clears the bets that the credit can't repeat.
+        // Play between games clears the bets that the credit can't repeat, and spins nothing.
         Input.Release(KeyCode.DownArrow);
         PlayerLoop.Step();
         Assert.Equal(0, play.scene.buttons[10].betValue);
         Assert.Equal("0", play.scene.game.txtCredit.text);
-        play.Finish();
+        Assert.Equal(GameScript.GameStatus.GameStatus_Betting, play.scene.game.gameStatus);
 
         play.Restart();
         Assert.False(play.scene.IsPlayInPlace());
