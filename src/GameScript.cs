@@ -171,7 +171,7 @@ public class GameScript : NapAdsScript
         creditPoint = Int64.Parse(PlayerPrefs.GetString(CreditKey, "1000"));
         if (creditPoint <= 0)
         {
-            ShowInsertButon(true);
+            ShowInsertButton(true);
         }
 
         txtCredit.text = "" + creditPoint;
@@ -321,7 +321,7 @@ public class GameScript : NapAdsScript
         txtCredit.text = "" + creditPoint;
         if (creditPoint <= 0)
         {
-            ShowInsertButon(true);
+            ShowInsertButton(true);
         }
         else
         {
@@ -678,7 +678,7 @@ public class GameScript : NapAdsScript
 
     public void ButtonInsertTouch()
     {
-        ShowInsertButon(false);
+        ShowInsertButton(false);
         creditPoint = 1000;
         PlayerPrefs.SetString(CreditKey, "" + creditPoint);
         txtCredit.text = "" + creditPoint;
@@ -691,7 +691,7 @@ public class GameScript : NapAdsScript
     /// nguoc lai play button show
     /// </summary>
     /// <param name="_b"></param>
-    private void ShowInsertButon(bool _b)
+    private void ShowInsertButton(bool _b)
     {
         Vector3 vPlay = btnPlay.transform.localPosition;
         Vector3 vInsert = btnInsert.transform.localPosition;

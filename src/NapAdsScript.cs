@@ -8,7 +8,7 @@ public class NapAdsScript : MonoBehaviour
     private int MAX_ADS_NETWORK = 2;
 
     private StartApp.BannerAd SABanner;
-    private StartApp.InterstitialAd SAIntetstitial;
+    private StartApp.InterstitialAd SAInterstitial;
 
     private bool isSetupAds = false;
     private int adsValue;
@@ -29,8 +29,8 @@ public class NapAdsScript : MonoBehaviour
         AppLovin.InitializeSdk();
         AppLovin.PreloadInterstitial();
 
-        SAIntetstitial = StartApp.AdSdk.Instance.CreateInterstitial();
-        SAIntetstitial.LoadAd(StartApp.InterstitialAd.AdType.FULLSCREEN);
+        SAInterstitial = StartApp.AdSdk.Instance.CreateInterstitial();
+        SAInterstitial.LoadAd(StartApp.InterstitialAd.AdType.FULLSCREEN);
     }
 
     public void ReBanner()
@@ -50,9 +50,9 @@ public class NapAdsScript : MonoBehaviour
         {
             case 0:
                 {
-                    if (SAIntetstitial.IsReady())
+                    if (SAInterstitial.IsReady())
                     {
-                        SAIntetstitial.ShowAd();
+                        SAInterstitial.ShowAd();
                     }
 
                     AppLovin.PreloadInterstitial();
@@ -65,7 +65,7 @@ public class NapAdsScript : MonoBehaviour
                         AppLovin.ShowInterstitial();
                     }
 
-                    SAIntetstitial.LoadAd(StartApp.InterstitialAd.AdType.FULLSCREEN);
+                    SAInterstitial.LoadAd(StartApp.InterstitialAd.AdType.FULLSCREEN);
                     break;
                 }
             default:
