@@ -95,21 +95,21 @@ public class ButtonBetScript : MonoBehaviour
         }
     }
 
-    public void UpdateOddValue(long _o)
+    public void UpdateOddValue(long _odd)
     {
-        oddValue = _o;
+        oddValue = _odd;
         txtOdd.text = "x " + oddValue;
     }
 
-    public void UpdateBetValue(long _b)
+    public void UpdateBetValue(long _bet)
     {
-        betValue = _b;
+        betValue = _bet;
         txtBet.text = "" + betValue;
     }
 
-    public void UpdateSelectedStatus(bool _s)
+    public void UpdateSelectedStatus(bool _selected)
     {
-        isSelected = _s;
+        isSelected = _selected;
         if (isSelected == true)
         {
             AnimationOnOff(1000);

@@ -690,13 +690,13 @@ public class GameScript : NapAdsScript
     /// Neu tra ve true thi insert button hien thi va play button hide
     /// nguoc lai play button show
     /// </summary>
-    /// <param name="_b"></param>
-    private void ShowInsertButton(bool _b)
+    /// <param name="_showInsert"></param>
+    private void ShowInsertButton(bool _showInsert)
     {
         Vector3 vPlay = btnPlay.transform.localPosition;
         Vector3 vInsert = btnInsert.transform.localPosition;
 
-        if (_b)
+        if (_showInsert)
         {
             vPlay.y = -14.2f;
             vInsert.y = -4.2f;

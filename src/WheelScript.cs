@@ -59,30 +59,30 @@ public class WheelScript : MonoBehaviour {
     }
 
     //Change water gun color
-    public void ChangeWaterfall(int _input)
+    public void ChangeWaterfall(int _waterfallIndex)
     {
         imgWaterfall.enabled = false;
-        if (_input == 0)
+        if (_waterfallIndex == 0)
         {
             imgWaterfall.enabled = false;
             return;
         }
         imgWaterfall.enabled = true;
-        AnimalScript.ChangeImage(imgWaterfall, "Images/watergun" + _input); 
+        AnimalScript.ChangeImage(imgWaterfall, "Images/watergun" + _waterfallIndex); 
     }
 
     //Turning wheel toward destination
-    public void NormalSpin(int _fIndex, int _tIndex, int _wc)
+    public void NormalSpin(int _fromIndex, int _toIndex, int _waterfallIndex)
     {
-        angleOfDragon = -_fIndex * 12.86f;
-        ChangeWaterfall(_wc);
+        angleOfDragon = -_fromIndex * 12.86f;
+        ChangeWaterfall(_waterfallIndex);
         // 12.86 degrees is one of 28 slots. Five full turns (140 slots) plus the forward gap: from
         // slot 5 to slot 2 gives 137, raised to 165.
-        int tmp = _tIndex - _fIndex + 140;
-        if (tmp < 140)
-            tmp += 28;
+        int slotCount = _toIndex - _fromIndex + 140;
+        if (slotCount < 140)
+            slotCount += 28;
 
-        angleOfSpin = tmp * 12.86f;
+        angleOfSpin = slotCount * 12.86f;
         // At a speed factor of 1 the spin would take 5.5 seconds.
         speedOfSpin = angleOfSpin / 5.5f;
 
@@ -93,17 +93,17 @@ public class WheelScript : MonoBehaviour {
     }
 
     //Turning wheel toward destination
-    public void BonusSpin(int _fIndex, int _tIndex)
+    public void BonusSpin(int _fromIndex, int _toIndex)
     {
         isLongBonus = true;
-        angleOfDragon = -_fIndex * 12.86f;
+        angleOfDragon = -_fromIndex * 12.86f;
         ChangeWaterfall(1);
         // One full turn plus the forward gap.
-        int tmp = _tIndex - _fIndex + 28;
-        if (tmp < 28)
-            tmp += 28;
+        int slotCount = _toIndex - _fromIndex + 28;
+        if (slotCount < 28)
+            slotCount += 28;
 
-        angleOfSpin = tmp * 12.86f;
+        angleOfSpin = slotCount * 12.86f;
         speedOfSpin = angleOfSpin / (1.6f);
 
         acOfSpin = 1;

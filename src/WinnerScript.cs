@@ -119,20 +119,20 @@ public class WinnerScript : MonoBehaviour {
     }
 
     // Display the win result
-    public void ShowWinnerView(bool _b)
+    public void ShowWinnerView(bool _show)
     {
-        isShow = _b;
+        isShow = _show;
         imgColor1.enabled = imgColor2.enabled = isShow;
         imgAnimal1.enabled = imgAnimal2.enabled = isShow;
         txtOdd1.enabled = txtOdd2.enabled = isShow;
     }
 
     float animWheel;
-    public void ShowResultView(bool _b, string _newString)
+    public void ShowResultView(bool _show, string _newString)
     {
-        isShowResult = _b;
+        isShowResult = _show;
         Vector3 _v = imgResult.transform.localScale;
-        if (_b == true)
+        if (_show == true)
         {
             // Scale x of 1 shows the result panel; 0 collapses it.
             _v.x = 1;
