@@ -143,8 +143,6 @@ public class AnimalScript : MonoBehaviour
 
     public static void ChangeImage(Image img, string imageName)
     {
-        Sprite mySprite = Resources.Load(imageName, typeof(Sprite)) as Sprite;
-
-        img.GetComponent<Image>().sprite = mySprite;
+        img.sprite = Resources.Load(imageName, typeof(Sprite)) as Sprite;
     }
 }

@@ -6,7 +6,7 @@ public class CameraFollowScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        float y = Camera.main.orthographicSize / (Screen.width * 1f) * Screen.height;
+        float y = Camera.main.orthographicSize / Screen.width * Screen.height;
         Camera.main.orthographicSize = y;
     }
 

@@ -144,7 +144,7 @@ public class GameScript : NapAdsScript
 
     private void ShowGUI()
     {
-        height = Screen.height * width / (Screen.width * 1.0f);
+        height = Screen.height * width / Screen.width;
         Vector3 v = canvas_Bet.transform.localPosition;
         v.y = -height / 2.0f + width * 0.3f;
         canvas_Bet.transform.localPosition = v;

@@ -104,7 +104,7 @@ public class WheelScript : MonoBehaviour {
             slotCount += 28;
 
         angleOfSpin = slotCount * 12.86f;
-        speedOfSpin = angleOfSpin / (1.6f);
+        speedOfSpin = angleOfSpin / 1.6f;
 
         acOfSpin = 1;
 
