@@ -281,7 +281,7 @@ public class GameScript : NapAdsScript
         this.gameStatus = GameStatus.GameStatus_Finish;
 
         //change music bgr
-        indexOfMusic = (indexOfMusic + 1) % 8;
+        indexOfMusic = (indexOfMusic + 1) % arrayBgrSound.Count;
         audioSource.PlayOneShot(arrayBgrSound[indexOfMusic]);
 
         currentTag = nextTag;
@@ -611,7 +611,7 @@ public class GameScript : NapAdsScript
             case 13:
             case 15:
             case 27:
-                arrayButton[10].GetComponent<ButtonBetScript>().oddValue = 24;
+                btnDragon.GetComponent<ButtonBetScript>().oddValue = 24;
                 index = 10;
                 break;
 
@@ -619,7 +619,7 @@ public class GameScript : NapAdsScript
             case 7:
             case 14:
             case 21:
-                arrayButton[10].GetComponent<ButtonBetScript>().oddValue = UnityEngine.Random.Range(30, 103);
+                btnDragon.GetComponent<ButtonBetScript>().oddValue = UnityEngine.Random.Range(30, 103);
                 index = 10;
                 break;
 
@@ -633,13 +633,13 @@ public class GameScript : NapAdsScript
         //check the winner team
         if(index <= 4)
         {
-            arrayButton[11].GetComponent<ButtonBetScript>().UpdateSelectedStatus(true);
+            btnGreen.GetComponent<ButtonBetScript>().UpdateSelectedStatus(true);
         }
         else
         {
             if (index <= 9)
             {
-                arrayButton[12].GetComponent<ButtonBetScript>().UpdateSelectedStatus(true);
+                btnRed.GetComponent<ButtonBetScript>().UpdateSelectedStatus(true);
             }
         }
 

@@ -147,7 +147,7 @@ public class WinnerScript : MonoBehaviour {
             _KeyString = arrayString[0];
             
             AnimalScript.ChangeImage(arrayImgResults[0], "Images/" + arrayString[0] + "H");
-            for(int i = 1; i < 20; i ++)
+            for(int i = 1; i < arrayImgResults.Count; i ++)
             {
                 _KeyString += "," + arrayString[i];
                 AnimalScript.ChangeImage(arrayImgResults[i], "Images/" + arrayString[i] + "H");
